@@ -43,6 +43,7 @@ public class TrainBasicMainMenuBarLeftPanel : MonoBehaviour
     private void SpeciesListShowButtonClick()
     {
         GameManager.instance.menuManager.HideOverlays();
+        gameMode = (TrainBasicGameMode)GameManager.instance.gameMode;
 
         GameManager.instance.menuManager.speciesListPanel.gameObject.SetActive(true);
         GameManager.instance.menuManager.speciesListPanel.Setup(gameMode.speciesManager.species);
@@ -64,6 +65,7 @@ public class TrainBasicMainMenuBarLeftPanel : MonoBehaviour
     private void BotBreedingPanelShowButtonClickEvent()
     {
         GameManager.instance.menuManager.HideOverlays();
+        gameMode = (TrainBasicGameMode)GameManager.instance.gameMode;
         SpeciesObject randomSpeciesObject1 = null;
         SpeciesObject randomSpeciesObject2 = null;
 

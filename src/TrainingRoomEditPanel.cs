@@ -40,6 +40,7 @@ public class TrainingRoomEditPanel : MonoBehaviour
         if (GameManager.instance.trainingRoomData == null) 
         {
             GameManager.instance.trainingRoomData = GameManager.instance.chaosTrainerData.CreateTraingingRoom(name, originalName);
+            SetupTemplate(GameManager.instance.trainingRoomData);
         } 
         else 
         { 

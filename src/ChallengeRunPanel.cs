@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ChallengeRunPanel : MonoBehaviour
+{
+    public void Show()
+    {
+        this.gameObject.SetActive(true);
+    }
+}

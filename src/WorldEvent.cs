@@ -1,0 +1,7 @@
+/// <summary>
+/// Something a bot met in the world: the tile it entered.
+/// </summary>
+public class WorldEvent
+{
+    public TileObject tileObject;
+}
