@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>
 /// Each test plays in a scene built as play builds it, over a data folder of its own.
 /// </summary>
-public abstract class PlayTest
+public abstract class PlayTest : IDisposable
 {
     protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "play-test-" + Guid.NewGuid());
     protected Scene scene;
@@ -22,6 +22,13 @@ public abstract class PlayTest
     {
         scene = new Scene();
         scene.Frames(1);
+    }
+
+    public void Dispose()
+    {
+        if (Directory.Exists(dataPath)) {
+            Directory.Delete(dataPath, true);
+        }
     }
 
     protected MenuManager Menu => GameManager.instance.menuManager;
