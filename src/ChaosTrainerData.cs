@@ -30,13 +30,17 @@ public class ChaosTrainerData
     }
 
     /// <summary>
-    /// The room is named originalName, while its file under save_data is named with the cleaned name.
+    /// The room is named originalName, while its file under save_data is named with the cleaned name,
+    /// and a number after it when another room has that file.
     /// </summary>
     public TrainingRoomData CreateTraingingRoom(string name, string originalName)
     {
         var trainingRoomData = new TrainingRoomData();
         trainingRoomData.name = originalName;
         trainingRoomData.fileLoc = Application.persistentDataPath + "/save_data/" + name;
+        for (var i = 2; trainingRooms.Exists(room => room.fileLoc == trainingRoomData.fileLoc); i++) {
+            trainingRoomData.fileLoc = Application.persistentDataPath + "/save_data/" + name + i;
+        }
         var data = new TrainingRoomBasicData(originalName);
         data.fileLoc = trainingRoomData.fileLoc;
         trainingRooms.Add(data);

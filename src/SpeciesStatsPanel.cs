@@ -134,7 +134,7 @@ public class SpeciesStatsPanel : MonoBehaviour, IPointerEnterHandler, IPointerEx
         var posEnd = new Vector2(localPoint.x, rectTransform.rect.height);
         if (timeLineCurser == null) {
             // The cursor is drawn through DrawLine, so it also goes into the lines list. The next
-            // Show hides it along with the graph lines and then re-enables it here.
+            // Show hides it along with the graph lines and lets it go, so it is drawn again here.
             timeLineCurser = DrawLine(new List<Vector3>() { posStart, posEnd }, new Color(0, 0, 0, 0.5f));
         }
         else {
@@ -219,9 +219,8 @@ public class SpeciesStatsPanel : MonoBehaviour, IPointerEnterHandler, IPointerEx
         else {
             obj.SetActive(true);
             text = obj.GetComponent<Text>();
-            // A reused text object is moved in world space, unlike the local placement used for
-            // new objects.
-            obj.transform.position = vec;
+            // A reused text object is placed inside the board, as a new one is.
+            obj.transform.localPosition = vec;
         }
 
         text.text = message;
@@ -253,7 +252,8 @@ public class SpeciesStatsPanel : MonoBehaviour, IPointerEnterHandler, IPointerEx
         gameMode = (TrainBasicGameMode)GameManager.instance.gameMode;
 
         // Old lines are only deactivated, which leaves them in the pool so DrawLine can reuse
-        // them. Clearing the list just stops hiding and zoom updates from touching them twice.
+        // them. Clearing the list just stops hiding and zoom updates from touching them twice. The
+        // cursor is one of them, so it is let go, and a line that reuses it is not moved by Update.
         foreach (var obj in lines) {
             if (obj != null) {
                 obj.gameObject.SetActive(false);
@@ -261,6 +261,7 @@ public class SpeciesStatsPanel : MonoBehaviour, IPointerEnterHandler, IPointerEx
         }
 
         lines.Clear();
+        timeLineCurser = null;
 
         rectTransform = (RectTransform)statDisplayBoard.transform;
         var speciesList = gameMode.speciesManager.species.Values.ToList<SpeciesObject>();

@@ -72,9 +72,17 @@ public class TrainingRoomListPanel: MonoBehaviour
             return;
         }
 
-        // The imported room is copied into the persistent save_data folder under its own name. Two
-        // rooms with the same name share one file path.
-        trainingRoomData.fileLoc = Application.persistentDataPath + "/save_data/" + trainingRoomData.name;
+        // The imported room is copied into the persistent save_data folder. Its file is named as a new
+        // room's is, with only the letters, digits, spaces and hyphens of its name, and a room whose
+        // file name is taken is not imported.
+        trainingRoomData.fileLoc = Application.persistentDataPath + "/save_data/" + new System.Text.RegularExpressions.Regex("[^a-zA-Z0-9 -]").Replace(trainingRoomData.name, string.Empty);
+
+        if (GameManager.instance.chaosTrainerData.trainingRooms.Exists(room => room.fileLoc == trainingRoomData.fileLoc)) {
+            infoText.text = "Failed to import file. A room with that name exists";
+            infoText.color = Color.red;
+            return;
+        }
+
         trainingRoomData.Save();
         var data = new ChaosTrainerData.TrainingRoomBasicData(trainingRoomData.name);
         data.fileLoc = trainingRoomData.fileLoc;

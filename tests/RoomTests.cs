@@ -39,10 +39,15 @@ public class RoomTests : PlayTest
 
         Restart();
         Assert.Equal(new[] { "Lava Run!" }, ListedRooms());
+
+        NewRoom("Lava Run");
+        Assert.Equal(new[] { "Lava Run!", "Lava Run" }, ListedRooms());
+        Assert.Equal("Lava Run!", TrainingRoomData.LoadFromLocal(Path.Combine(dataPath, "save_data", "Lava Run"), true).name);
+        Assert.Equal("Lava Run", TrainingRoomData.LoadFromLocal(Path.Combine(dataPath, "save_data", "Lava Run2"), true).name);
     }
 
     [Fact]
-    public void ImportTakesARoomFileAndReportsTheThreeMistakes()
+    public void ImportTakesARoomFileAndReportsTheMistakes()
     {
         Directory.CreateDirectory(dataPath);
         var good = Path.Combine(dataPath, "good.json");
@@ -56,12 +61,23 @@ public class RoomTests : PlayTest
         Assert.Equal(new[] { "Hand Made" }, ListedRooms());
         Assert.Single(TrainingRoomData.LoadFromLocal(Path.Combine(dataPath, "save_data", "Hand Made"), true).tiles);
 
+        File.WriteAllText(bad, "{\"name\":\"Hand Made\",\"tiles\":[]}");
+        Run("type fileLocInputField " + bad, "click Import");
+        Assert.Equal("Failed to import file. A room with that name exists", info.text);
+        Assert.Single(TrainingRoomData.LoadFromLocal(Path.Combine(dataPath, "save_data", "Hand Made"), true).tiles);
+
+        File.WriteAllText(bad, "{\"name\":\"../../Out\",\"tiles\":[]}");
+        Run("type fileLocInputField " + bad, "click Import");
+        Assert.Equal(new[] { "Hand Made", "../../Out" }, ListedRooms());
+        Assert.True(File.Exists(Path.Combine(dataPath, "save_data", "Out")));
+
+        File.WriteAllText(bad, "not a room");
         foreach (var (path, message) in new[] { ("", "Path is messed up"), (good + ".missing", "File doesn't exist"), (bad, "JSON parse failed") }) {
             Run("type fileLocInputField " + path, "click Import");
             Assert.Equal("Failed to import file. " + message, info.text);
             Assert.Equal(Color.red, info.color);
         }
-        Assert.Single(ListedRooms());
+        Assert.Equal(2, ListedRooms().Length);
     }
 
     [Fact]

@@ -90,6 +90,12 @@ public class TrainScreenTests : PlayTest
         Assert.Equal("Max: " + generation.max, Menu.speciesStatsPanel.maxText.text);
         Assert.Equal("Min: " + generation.min, Menu.speciesStatsPanel.minText.text);
         Assert.Equal(new Vector2(x + 1, 200), Points(Menu.speciesStatsPanel.timeLineCurser)[1]);
+
+        var species = mode.speciesManager.species.Values.First();
+        Run("click Species stats", "click " + species.id, "frames 1");
+        Assert.Equal(species.historicalHighScores.Count, Lines()[5].positionCount);
+        Assert.Equal(2, Lines()[6].positionCount);
+        Assert.NotEqual(new Vector2(x + 1, 0), Points(Lines()[5])[0]);
     }
 
     [Fact]
