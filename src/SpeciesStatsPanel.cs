@@ -205,13 +205,12 @@ public class SpeciesStatsPanel : MonoBehaviour, IPointerEnterHandler, IPointerEx
     public Text DrawText(string message, Vector3 vector, Color color)
     {
         var obj = textObjectPool.GetInActive();
-        var vec = vector;
         Text text = null;
 
         if (obj == null) {
             // New text is parented to the stat board with worldPositionStays false. This makes the
             // passed position act as a local offset inside the board.
-            obj = Instantiate(statsTextPrefab, vec, Quaternion.identity);
+            obj = Instantiate(statsTextPrefab, vector, Quaternion.identity);
             obj.transform.SetParent(statDisplayBoard.transform, false);
             text = obj.GetComponent<Text>();
             textObjectPool.objects.Add(obj);
@@ -220,7 +219,7 @@ public class SpeciesStatsPanel : MonoBehaviour, IPointerEnterHandler, IPointerEx
             obj.SetActive(true);
             text = obj.GetComponent<Text>();
             // A reused text object is placed inside the board, as a new one is.
-            obj.transform.localPosition = vec;
+            obj.transform.localPosition = vector;
         }
 
         text.text = message;
@@ -353,7 +352,7 @@ public class SpeciesStatsPanel : MonoBehaviour, IPointerEnterHandler, IPointerEx
     {
         // Each channel is kept between 128 and 255, so species lines are pale, random colors.
         // Reselecting a species may pick a different color.
-        var color = new Color(UnityEngine.Random.Range(128f, 255f) / 255f, UnityEngine.Random.Range(128f, 255f) / 255f, UnityEngine.Random.Range(128f, 255f) / 255f); ;
+        var color = new Color(UnityEngine.Random.Range(128f, 255f) / 255f, UnityEngine.Random.Range(128f, 255f) / 255f, UnityEngine.Random.Range(128f, 255f) / 255f);
         var vectList = new List<Vector3>();
 
         foreach (var key in speciesObject.historicalHighScores.Keys) {

@@ -16,7 +16,6 @@ public class TrainingRoomEditPanel : MonoBehaviour
     /// </summary>
     void Start()
     {
-        Button btn = trainingRoomSaveButton.GetComponent<Button>();
         trainingRoomSaveButton.onClick.AddListener(TrainingRoomSaveButtonClick);
     }
 
@@ -30,8 +29,7 @@ public class TrainingRoomEditPanel : MonoBehaviour
     /// </summary>
     void TrainingRoomSaveButtonClick()
     {
-        InputField inputField = trainingRoomNameInputField.GetComponent<InputField>();
-        string originalName = inputField.text;
+        string originalName = trainingRoomNameInputField.text;
         // Only letters, digits, spaces and hyphens are kept. This cleaned name goes to room
         // creation, while the raw text is passed along as well.
         Regex rgx = new Regex("[^a-zA-Z0-9 -]");

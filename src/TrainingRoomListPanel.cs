@@ -23,7 +23,6 @@ public class TrainingRoomListPanel: MonoBehaviour
     /// </summary>
     void Start()
     {
-        Button btn = trainingRoomNewButton.GetComponent<Button>();
         trainingRoomNewButton.onClick.AddListener(TrainingRoomNewButtonClickEvent);
         trainingRoomImportButton.onClick.AddListener(TrainingRoomImportButtonClickEvent);
 
