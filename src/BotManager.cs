@@ -122,20 +122,20 @@ public class BotManager : MonoBehaviour {
 
             // Ids have the form "bot_<generation>_<botCount>". For example, generation 0 with
             // botCount 5 gives "bot_0_5".
-            var _botId = "bot_" + generation + "_" + botCount;
+            var botId = "bot_" + generation + "_" + botCount;
             botController = ScriptableObject.CreateInstance<BotController>();
-            botController.Init(_botId);
+            botController.Init(botId);
             brainMaker.Populate(nNet);
             botController.botBiology = GameManager.instance.trainingRoomData.botBiologyData.MutateRandom();
             botController.botBiology.PopulateRandom();
         }
         else {
-            var gNetData = parentBotController.nNet.GetSerializer();
+            var nNetData = parentBotController.nNet.GetSerializer();
             // For a parent at generation 3 with botCount 12, this gives "bot_4_12".
-            var _botId = "bot_" + (parentBotController.nNet.generation + 1) + "_" + botCount;
+            var botId = "bot_" + (parentBotController.nNet.generation + 1) + "_" + botCount;
             botController = ScriptableObject.CreateInstance<BotController>();
-            botController.Init(_botId);
-            var child = brainMaker.ParseNNetData(gNetData);
+            botController.Init(botId);
+            var child = brainMaker.ParseNNetData(nNetData);
             child.generation++;
             // The child must be exactly one generation past its parent. This is rechecked after
             // Populate and again after OnInitBot.
